@@ -1,0 +1,23 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Schirmfoto.Controls.Forms
+{
+    using System.Timers;
+
+    using Microsoft.Win32;
+
+    using Schirmfoto.Backgroundworker;
+    using Schirmfoto.Management;
+    using Schirmfoto.ViewModel;
+
+    public partial class Intro
+    {
+        public Intro()
+        {
+            // Loads the XAML; the generated loader ignores any repeat call once the content is
+            // loaded.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Practices.ServiceLocation;
+ 
+ 
+
+namespace Schirmfoto.Resources
+{
+	public partial class RoundButtonHelp : UserControl
+	{
+		/// <summary>
+		/// Builds the ellipse and image parts declared in RoundButtonHelp.xaml.
+		/// </summary>
+		public RoundButtonHelp()
+		{
+			this.InitializeComponent();
+
+		}
+	}
+}
