@@ -32,13 +32,14 @@ namespace Intro
                                ?? aft.GetStandardLanguage());
 
             // initialize crash reporter
-            AbUpdateBugReporter.UpdateBugReporter.InitBugReportManager("schirmfoto", 2f, Constants.LICENSE_TYPE,
+            AbUpdateBugReporter.UpdateBugReporter.InitBugReportManager("schirmfoto", 2f, Constants.GetLicenseType(),
                 li, settingsKeeper);
 
             // Hooked up before Application.Run, so exceptions on the UI thread go to the crash
             // reporter instead of the default error dialog.
             Application.ThreadException +=
                 new System.Threading.ThreadExceptionEventHandler(HandleThreadException);
+            AppDomain.CurrentDomain.UnhandledException += UnhandledException;
 
             // These shared values are filled before Form1 is constructed.
             Constants.sk = settingsKeeper;
