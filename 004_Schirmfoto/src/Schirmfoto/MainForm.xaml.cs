@@ -402,6 +402,7 @@ namespace Schirmfoto
         private void cPicker_SelectedColorChanged(object sender, RoutedPropertyChangedEventArgs<Color> e)
         {
             colorRect.Fill = new SolidColorBrush(cPicker.SelectedColor);
+            drawingCanvas.DrawingColor = cPicker.SelectedColor;
         }
 
         private void btnZoom_Click(object sender, RoutedEventArgs e)

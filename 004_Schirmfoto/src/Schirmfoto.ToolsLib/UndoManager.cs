@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+
+namespace Schirmfoto.ToolsLib
+{
+    /// <summary>
+    /// Keeps the canvas's changes, each as the pair of steps that takes it back and does it again.
+    /// StateChanged fires when undo or redo becomes possible or impossible.
+    /// </summary>
+    public class UndoManager
+    {
+        private readonly Stack<KeyValuePair<Action, Action>> undoSteps = new Stack<KeyValuePair<Action, Action>>();
+        private readonly Stack<KeyValuePair<Action, Action>> redoSteps = new Stack<KeyValuePair<Action, Action>>();
+
+        public event EventHandler StateChanged;
+
+        public bool CanUndo
+        {
+            get { return undoSteps.Count > 0; }
+        }
+
+        public bool CanRedo
+        {
+            get { return redoSteps.Count > 0; }
+        }
+
+        /// <summary>Records a change that is already done; a new change ends what could be redone.</summary>
+        public void Add(Action undo, Action redo)
+        {
+            Change(() =>
+            {
+                undoSteps.Push(new KeyValuePair<Action, Action>(undo, redo));
+                redoSteps.Clear();
+            });
+        }
+
+        public void Undo()
+        {
+            Change(() =>
+            {
+                var step = undoSteps.Pop();
+                step.Key();
+                redoSteps.Push(step);
+            });
+        }
+
+        public void Redo()
+        {
+            Change(() =>
+            {
+                var step = redoSteps.Pop();
+                step.Value();
+                undoSteps.Push(step);
+            });
+        }
+
+        private void Change(Action change)
+        {
+            bool couldUndo = CanUndo, couldRedo = CanRedo;
+            change();
+            if ((couldUndo != CanUndo || couldRedo != CanRedo) && StateChanged != null)
+                StateChanged(this, EventArgs.Empty);
+        }
+    }
+}
