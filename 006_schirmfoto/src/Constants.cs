@@ -54,5 +54,13 @@ namespace schirmfoto
 
             return AbCommons.Enums.LicenseTypeEnum.PlusOpenSource_400;
         }
+
+        /// <summary>
+        /// Whether the licence is the Plus one.
+        /// </summary>
+        public static bool IsPlus()
+        {
+            return GetLicenseType() == AbCommons.Enums.LicenseTypeEnum.PlusOpenSource_400;
+        }
     }
 }

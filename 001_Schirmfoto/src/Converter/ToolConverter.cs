@@ -64,10 +64,10 @@ namespace Schirmfoto.Converter
                 #endregion
             }
 
-            ((StackPanel)MainWindow.Handle.Resources["ToolCursor"]).Cursor = new Cursor(sPath + sImage);
+            ((StackPanel)MainForm.Handle.Resources["ToolCursor"]).Cursor = new Cursor(sPath + sImage);
             // The new cursor is kept on the ToolCursor resource and read back from it. The
             // resource must be a StackPanel for both casts.
-            return ((StackPanel)MainWindow.Handle.Resources["ToolCursor"]).Cursor;
+            return ((StackPanel)MainForm.Handle.Resources["ToolCursor"]).Cursor;
         }
     }
 }

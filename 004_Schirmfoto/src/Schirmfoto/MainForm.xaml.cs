@@ -13,8 +13,8 @@ using System.Windows.Controls;
 using System.Windows.Shapes;
 using System.Windows;
 using System;
-using SchirmfotoCommon;
-using VelroRix;
+using schirmfoto.common;
+using AbUpdater;
 using schirmfoto;
 using System.Drawing.Imaging;
 using Schirmfoto.ToolsLib;
@@ -31,9 +31,13 @@ namespace Schirmfoto
         private Color backupColor = Colors.Black;
         private bool backupHasColor;
         private Brush backupBrush;
+
+        /// <summary>The editor's main window, which the other windows take as their owner.</summary>
+        public static MainForm Handle;
         
         public MainForm()
         {
+            Handle = this;
             InitializeComponent();
 
             lblTitle.Text = "    " + "Schirmfoto " + Constants.APP_VERSION_DISPLAY;
@@ -74,7 +78,7 @@ namespace Schirmfoto
                     Constants.sk.SetEntry("lastUpdateCheck", System.DateTime.Now + "");
                     string urlConfig = "schirmfoto";
                     // SE licences use their own update path.
-                    if (Constants.GetLicenseType() == License.LicenseType.LicenseSE)
+                    if (Constants.GetLicenseType() == AbCommons.Enums.LicenseTypeEnum.LicenseSE)
                     {
                         urlConfig += "/SE";
                     }
@@ -86,7 +90,7 @@ namespace Schirmfoto
                         // Only an explicit No skips the update dialog.
                         if (brt != System.Windows.MessageBoxResult.No)
                         {
-                            VelroRix.GUI.GuiBasedUpdateCheck verCheck = new VelroRix.GUI.GuiBasedUpdateCheck(m, Constants.li);
+                            AbUpdater.GUI.GuiBasedUpdateCheck verCheck = new AbUpdater.GUI.GuiBasedUpdateCheck(m, Constants.li);
                             verCheck.ShowDialog();
                         }
 
@@ -102,7 +106,7 @@ namespace Schirmfoto
 
         private void btnClose_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            TipWindow.ShowIfNecessary(true);
+            BuyNowForm.ShowIfNecessary(true);
             Close();
         }
 
@@ -366,7 +370,9 @@ namespace Schirmfoto
                 PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(path, FileMode.OpenOrCreate));
                 document.Open();
                 // The image is re-encoded as JPEG before it is embedded in the PDF.
-                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(image, ImageFormat.Jpeg);
+                MemoryStream jpeg = new MemoryStream();
+                image.Save(jpeg, ImageFormat.Jpeg);
+                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(jpeg.ToArray());
                 // The image is scaled only when it plus a 150-point margin exceeds the page. It is
                 // then fitted into the page less 75 points, and smaller images keep their size.
                 if ((img.Width + 150 > document.PageSize.Width) ||
@@ -494,7 +500,7 @@ namespace Schirmfoto
 
         private void btnSettings_Click(object sender, RoutedEventArgs e)
         {
-
+            Schirmfoto.Controls.Forms.SchirmfotoSettings.ShowSettingsWindow();
         }
 
         private void btnAbout_Click_1(object sender, RoutedEventArgs e)

@@ -7,8 +7,6 @@ namespace Schirmfoto.Controls.Forms
 
     using Microsoft.Win32;
 
-    using Schirmfoto.Backgroundworker;
-    using Schirmfoto.Management;
     using Schirmfoto.ViewModel;
 
     public partial class Intro

@@ -25,7 +25,7 @@ namespace Schirmfoto.Controls.Forms
             Handle = this;
             InitializeComponent();
             // The main window must already exist, because it becomes this window's owner.
-            Owner = MainWindow.Handle;
+            Owner = MainForm.Handle;
             NotificationUriTextBlock.Text = imageUri;
         }
 

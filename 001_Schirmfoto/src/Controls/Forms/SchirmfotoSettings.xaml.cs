@@ -14,7 +14,6 @@ namespace Schirmfoto.Controls.Forms
 
     using GalaSoft.MvvmLight.Messaging;
 
-    using Schirmfoto.Management;
     using Schirmfoto.Utils;
     using Schirmfoto.ViewModel;
 
@@ -30,7 +29,7 @@ namespace Schirmfoto.Controls.Forms
         {
             this.InitializeComponent();
             // The main window must already exist, because it becomes this window's owner.
-            Owner = MainWindow.Handle;
+            Owner = MainForm.Handle;
             Header.MouseLeftButtonDown += this.OnMoveWindow;
             Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
@@ -56,14 +55,14 @@ namespace Schirmfoto.Controls.Forms
             try {
                 if (C.L.IsGerman()) {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
                 } else {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
                 }
             } catch (Exception) {
                 this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
             }
         }
 

@@ -18,7 +18,7 @@ namespace Schirmfoto.Controls.Forms
             Handle = this;
             this.InitializeComponent();
             // The main window must already exist, because it becomes this window's owner.
-            this.Owner = MainWindow.Handle;
+            this.Owner = MainForm.Handle;
             this.Header.MouseLeftButtonDown += this.OnMoveWindow;
             Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
@@ -44,15 +44,15 @@ namespace Schirmfoto.Controls.Forms
             try {
                 if (Schirmfoto.Utils.C.L.IsGerman()) {
                     this.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
                 } else {
                     this.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
                 }
             }
             catch (Exception) {
                 this.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                MainWindow.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                MainForm.Handle.SFLogo.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
             }
         }
 

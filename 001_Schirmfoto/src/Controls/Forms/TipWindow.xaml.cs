@@ -26,7 +26,7 @@ namespace Schirmfoto.Controls.Forms
             Instance = this;
             // The window is centred on its owner, so the main window must exist before this window
             // is created.
-            this.Owner = (Window)MainWindow.Handle;
+            this.Owner = (Window)MainForm.Handle;
             this.Header.MouseLeftButtonDown += OnMoveWindow;
             this.Header.MouseLeave += Header_MouseLeave;
             // AdjustLogo also replaces the logo on the main window, not only in this header.
@@ -76,12 +76,12 @@ namespace Schirmfoto.Controls.Forms
                 if (C.L.IsGerman())
                 {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
                 }
                 else
                 {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
                 }
             }
             catch (Exception)
@@ -89,7 +89,7 @@ namespace Schirmfoto.Controls.Forms
                 // On failure the logo falls back to the German file, while the tip image falls
                 // back to English.
                 this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
             }
         }
 

@@ -25,7 +25,7 @@ namespace Schirmfoto.Controls.Forms
             // while the XAML loads.
             Handle = this;
             this.InitializeComponent();
-            this.Owner = (Window)MainWindow.Handle;
+            this.Owner = (Window)MainForm.Handle;
             this.Header.MouseLeftButtonDown += OnMoveWindow;
             this.Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
@@ -66,18 +66,18 @@ namespace Schirmfoto.Controls.Forms
                 if (C.L.IsGerman())
                 {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
                 }
                 else
                 {
                     this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
-                    MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
+                    MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto_en.png", UriKind.Relative));
                 }
             }
             catch (Exception)
             {
                 this.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
-                MainWindow.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
+                MainForm.Handle.SFLogo.Source = new BitmapImage(new Uri("/Images/Icons/logo_schirmfoto.png", UriKind.Relative));
             }
         }
 
