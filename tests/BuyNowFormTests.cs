@@ -25,8 +25,10 @@ namespace Tests
         public void LicenceTypeFollowsTheLicenceFileBesideTheProgram()
         {
             Assert.Equal(LicenseTypeEnum.Licensed_100, Constants.GetLicenseType());
+            Assert.False(Constants.IsPlus());
             File.WriteAllText(Helpers.LicenceFile, "");
             Assert.Equal(LicenseTypeEnum.PlusOpenSource_400, Constants.GetLicenseType());
+            Assert.True(Constants.IsPlus());
         }
 
         [Fact]
@@ -63,6 +65,21 @@ namespace Tests
             }
             // Closing the window any other way stores nothing.
             Assert.Null(Constants.sk.GetEntry(BuyNowForm.KEY_BUY_FORM_DATE));
+        }
+    }
+
+    public class SaveDialogTests
+    {
+        [Fact]
+        public void CancelledSaveDialogGivesNoCommand()
+        {
+            var dialog = new SaveDialog();
+            using (Helpers.WhenShown<Form>(form => form.Close()))
+            {
+                Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+            }
+            Assert.Equal(SaveDialog.SaveDialogCommand.None, dialog.DialogCommand);
+            Assert.Null(dialog.Filename);
         }
     }
 }

@@ -38,6 +38,8 @@ namespace Schirmfoto.Tools
             Y1 = point.Y;
             XRadius = 0;
             YRadius = 0;
+            MouseEnter += Ellipse_MouseEnter;
+            MouseLeave += Ellipse_MouseLeave;
         }
 
         private void Ellipse_MouseEnter(object sender, MouseEventArgs e)

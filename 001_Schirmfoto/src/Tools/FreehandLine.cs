@@ -70,6 +70,8 @@ namespace Schirmfoto.Tools
             
             X1 = point.X;
             Y1 = point.Y;
+            MouseEnter += FreehandLine_MouseEnter;
+            MouseLeave += FreehandLine_MouseLeave;
         }
 
         private void FreehandLine_MouseEnter(object sender, MouseEventArgs e)

@@ -33,6 +33,8 @@ namespace Schirmfoto.Tools
             Y1 = point.Y;
             RectWidth = 0;
             RectHeight = 0;
+            MouseEnter += Arrow_MouseEnter;
+            MouseLeave += Arrow_MouseLeave;
         }
 
         private void Arrow_MouseEnter(object sender, MouseEventArgs e)
