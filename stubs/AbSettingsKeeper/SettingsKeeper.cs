@@ -37,21 +37,15 @@ namespace AbSettingsKeeper
         }
     }
 
+    /// <summary>
+    /// Every call reads the file anew, so keepers of the same application, in this process or
+    /// another, see each other's entries.
+    /// </summary>
     public class SettingsKeeper
     {
-        private readonly Dictionary<string, string> entries = new Dictionary<string, string>();
-
         public SettingsKeeper(ManagerType type, string appName)
         {
             FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), appName, "settings.txt");
-            if (!File.Exists(FilePath))
-                return;
-            foreach (string line in File.ReadAllLines(FilePath))
-            {
-                int split = line.IndexOf('=');
-                if (split > 0)
-                    entries[line.Substring(0, split)] = line.Substring(split + 1);
-            }
         }
 
         /// <summary>The file that holds the entries; the crash reporter writes beside it.</summary>
@@ -60,13 +54,13 @@ namespace AbSettingsKeeper
         public SettingsEntry GetEntry(string key)
         {
             string value;
-            return entries.TryGetValue(key, out value) ? new SettingsEntry(value) : null;
+            return Load().TryGetValue(key, out value) ? new SettingsEntry(value) : null;
         }
 
         public string GetValue(string key, string defaultValue)
         {
             string value;
-            return entries.TryGetValue(key, out value) ? value : defaultValue;
+            return Load().TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public void SetEntry(string key, DateTime value)
@@ -86,17 +80,33 @@ namespace AbSettingsKeeper
 
         public void RemoveEntry(string key)
         {
+            Dictionary<string, string> entries = Load();
             if (entries.Remove(key))
-                Save();
+                Save(entries);
         }
 
         private void Store(string key, string value)
         {
+            Dictionary<string, string> entries = Load();
             entries[key] = value;
-            Save();
+            Save(entries);
         }
 
-        private void Save()
+        private Dictionary<string, string> Load()
+        {
+            var entries = new Dictionary<string, string>();
+            if (!File.Exists(FilePath))
+                return entries;
+            foreach (string line in File.ReadAllLines(FilePath))
+            {
+                int split = line.IndexOf('=');
+                if (split > 0)
+                    entries[line.Substring(0, split)] = line.Substring(split + 1);
+            }
+            return entries;
+        }
+
+        private void Save(Dictionary<string, string> entries)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllLines(FilePath, entries.Select(e => e.Key + "=" + e.Value));
