@@ -32,7 +32,7 @@ namespace schirmfoto.common
         {
             splash = new Splash();
             splash.Show();
-            splash.Refresh();
+            Application.DoEvents();
         }
 
         public static void CloseForm()
