@@ -41,14 +41,7 @@ namespace AbFlexTrans
             string file = Path.Combine(LangDirectory, name + ".lang");
             if (!File.Exists(file))
                 return null;
-            var entries = new Dictionary<string, string>();
-            foreach (string line in File.ReadAllLines(file))
-            {
-                int split = line.IndexOf('=');
-                if (split > 0)
-                    entries[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim().Replace("\\n", "\n");
-            }
-            return new LanguageInfo(name, entries);
+            return new LanguageInfo(name, Stubs.KeyValueLines.Parse(File.ReadAllLines(file), true));
         }
     }
 
@@ -64,11 +57,14 @@ namespace AbFlexTrans
 
         public string LanguageName { get; }
 
-        /// <summary>The translation of key; a key that the file lacks is given back as it is.</summary>
+        /// <summary>
+        /// The translation of key, with each \\n as a line break; a key that the file lacks is
+        /// given back as it is.
+        /// </summary>
         public string GetEntry(string key)
         {
             string value;
-            return entries.TryGetValue(key, out value) ? value : key;
+            return entries.TryGetValue(key, out value) ? value.Replace("\\n", "\n") : key;
         }
     }
 }

@@ -94,16 +94,9 @@ namespace AbSettingsKeeper
 
         private Dictionary<string, string> Load()
         {
-            var entries = new Dictionary<string, string>();
-            if (!File.Exists(FilePath))
-                return entries;
-            foreach (string line in File.ReadAllLines(FilePath))
-            {
-                int split = line.IndexOf('=');
-                if (split > 0)
-                    entries[line.Substring(0, split)] = line.Substring(split + 1);
-            }
-            return entries;
+            return File.Exists(FilePath)
+                ? Stubs.KeyValueLines.Parse(File.ReadAllLines(FilePath), false)
+                : new Dictionary<string, string>();
         }
 
         private void Save(Dictionary<string, string> entries)

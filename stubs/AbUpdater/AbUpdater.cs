@@ -19,16 +19,13 @@ namespace AbUpdater
         public const string KEY_UPDATE_INFO_ADDRESS = "UpdateInfoAddress";
 
         private readonly SettingsKeeper settings;
-        private readonly Dictionary<string, string> info = new Dictionary<string, string>();
+        private Dictionary<string, string> info = new Dictionary<string, string>();
 
         public ManualUpdateCheck(string appName, float version, LicenseTypeEnum licenceType, LanguageInfo language, SettingsKeeper settings)
         {
-            AppName = appName;
             Version = version;
             this.settings = settings;
         }
-
-        public string AppName { get; }
 
         /// <summary>The running version.</summary>
         public float Version { get; }
@@ -60,14 +57,7 @@ namespace AbUpdater
             if (string.IsNullOrEmpty(address))
                 return;
             using (var client = new WebClient())
-            {
-                foreach (string line in client.DownloadString(address).Split('\n'))
-                {
-                    int split = line.IndexOf('=');
-                    if (split > 0)
-                        info[line.Substring(0, split).Trim()] = line.Substring(split + 1).Trim();
-                }
-            }
+                info = Stubs.KeyValueLines.Parse(client.DownloadString(address).Split('\n'), true);
         }
 
         /// <summary>The offered version's whole number is above the running one.</summary>
