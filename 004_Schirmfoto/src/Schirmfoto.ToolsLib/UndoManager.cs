@@ -5,7 +5,8 @@ namespace Schirmfoto.ToolsLib
 {
     /// <summary>
     /// Keeps the canvas's changes, each as the pair of steps that takes it back and does it again.
-    /// StateChanged fires when undo or redo becomes possible or impossible.
+    /// StateChanged fires when undo or redo becomes possible or impossible. An undo or redo with
+    /// nothing to take back or do again does nothing.
     /// </summary>
     public class UndoManager
     {
@@ -36,6 +37,8 @@ namespace Schirmfoto.ToolsLib
 
         public void Undo()
         {
+            if (!CanUndo)
+                return;
             Change(() =>
             {
                 var step = undoSteps.Pop();
@@ -46,6 +49,8 @@ namespace Schirmfoto.ToolsLib
 
         public void Redo()
         {
+            if (!CanRedo)
+                return;
             Change(() =>
             {
                 var step = redoSteps.Pop();

@@ -423,7 +423,9 @@ namespace Schirmfoto
             // percent: 200 gives a scale of 1.0 (100%), 20 gives 0.1 and 400 gives 2.0. The button
             // label rounds the same way.
             drawingCanvas.ActualScale = Math.Round(e.NewValue/2)/ 100.0;
-            btnZoom.SetValue(EyeCandy.ButtonTextProperty, string.Format("{0}%", Math.Round(e.NewValue / 2, 0)));
+            // The slider's XAML values raise this before btnZoom, declared later, exists; it already shows 100%.
+            if (btnZoom != null)
+                btnZoom.SetValue(EyeCandy.ButtonTextProperty, string.Format("{0}%", Math.Round(e.NewValue / 2, 0)));
         }
 
         private void drawingCanvas_SelectedToolChanged(object sender, RoutedPropertyChangedEventArgs<ToolType> e)
