@@ -37,25 +37,24 @@ namespace Schirmfoto.ToolsLib
 
         public void Undo()
         {
-            if (!CanUndo)
-                return;
-            Change(() =>
-            {
-                var step = undoSteps.Pop();
-                step.Key();
-                redoSteps.Push(step);
-            });
+            Move(undoSteps, redoSteps, step => step.Key);
         }
 
         public void Redo()
         {
-            if (!CanRedo)
+            Move(redoSteps, undoSteps, step => step.Value);
+        }
+
+        /// <summary>Runs the newest step of one stack and hands it to the other; none there, nothing happens.</summary>
+        private void Move(Stack<KeyValuePair<Action, Action>> from, Stack<KeyValuePair<Action, Action>> to, Func<KeyValuePair<Action, Action>, Action> action)
+        {
+            if (from.Count == 0)
                 return;
             Change(() =>
             {
-                var step = redoSteps.Pop();
-                step.Value();
-                undoSteps.Push(step);
+                var step = from.Pop();
+                action(step)();
+                to.Push(step);
             });
         }
 
