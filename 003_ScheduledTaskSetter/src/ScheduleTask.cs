@@ -27,11 +27,14 @@ namespace ScheduledTaskSetter
     private static string GetOSFriendlyName()
     {
       string result = string.Empty;
-      var search = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem");
-      foreach (ManagementObject os in search.Get())
+      using (var search = new ManagementObjectSearcher("SELECT Caption FROM Win32_OperatingSystem"))
+      using (ManagementObjectCollection found = search.Get())
       {
-        result = os["Caption"].ToString();
-        break;
+        foreach (ManagementObject os in found)
+        {
+          result = os["Caption"].ToString();
+          break;
+        }
       }
       return result;
     }
@@ -52,9 +55,9 @@ namespace ScheduledTaskSetter
           taskDefinition.Triggers.Add(new LogonTrigger());
           taskDefinition.Actions.Add(new ExecAction(Path.Combine(AbSettings.G.GetAppDirectory(), "CaptureAndTray.exe"), null, null));
           
-          // XP has no run level, so the task runs under the SYSTEM service account with no
-          // password instead.
-          service.RootFolder.RegisterTaskDefinition("Schirmfoto", taskDefinition, TaskCreation.CreateOrUpdate, "SYSTEM", null, TaskLogonType.ServiceAccount, null);
+          // XP has no run level, so the task runs as the interactive user who is logged on, with no
+          // password.
+          service.RootFolder.RegisterTaskDefinition("Schirmfoto", taskDefinition, TaskCreation.CreateOrUpdate, null, null, TaskLogonType.InteractiveToken, null);
 
           AbSettings.G.Sk.SetEntry("TaskScheduled", true);
         }
@@ -84,20 +87,21 @@ namespace ScheduledTaskSetter
           SetApplicationTaskForXp();
         else
         {
-          var service = new TaskService();
+          using (var service = new TaskService())
+          {
+            TaskDefinition taskDefinition = service.NewTask();
+            taskDefinition.RegistrationInfo.Author = "Obrotia";
+            taskDefinition.RegistrationInfo.Description = "Runs Schirmfoto on startup";
+            taskDefinition.Triggers.Add(new LogonTrigger());
+            // Highest run level makes the tray program start elevated at logon without a consent
+            // prompt.
+            taskDefinition.Principal.RunLevel = TaskRunLevel.Highest;
+            var action = new ExecAction(Path.Combine(AbSettings.G.GetAppDirectory(), "CaptureAndTray.exe"), null, null);
+            taskDefinition.Actions.Add(action);
+            service.RootFolder.RegisterTaskDefinition(@"Schirmfoto", taskDefinition);
 
-          TaskDefinition taskDefinition = service.NewTask();
-          taskDefinition.RegistrationInfo.Author = "Obrotia";
-          taskDefinition.RegistrationInfo.Description = "Runs Schirmfoto on startup";
-          taskDefinition.Triggers.Add(new LogonTrigger());
-          // Highest run level makes the tray program start elevated at logon without a consent
-          // prompt.
-          taskDefinition.Principal.RunLevel = TaskRunLevel.Highest;
-          var action = new ExecAction(Path.Combine(AbSettings.G.GetAppDirectory(), "CaptureAndTray.exe"), null, null);
-          taskDefinition.Actions.Add(action);
-          service.RootFolder.RegisterTaskDefinition(@"Schirmfoto", taskDefinition);
-
-          AbSettings.G.Sk.SetEntry("TaskScheduled", true);
+            AbSettings.G.Sk.SetEntry("TaskScheduled", true);
+          }
         }
       }
       catch (Exception exc)

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace System.Management
 {
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private readonly string query;
 
@@ -24,6 +24,10 @@ namespace System.Management
             return new ManagementObjectCollection(found);
         }
 
+        public void Dispose()
+        {
+        }
+
         /// <summary>The system's own name: PRETTY_NAME of /etc/os-release where there is one.</summary>
         private static string OperatingSystemCaption()
         {
@@ -35,7 +39,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> objects;
 
@@ -47,6 +51,10 @@ namespace System.Management
         public IEnumerator GetEnumerator()
         {
             return objects.GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 
