@@ -42,7 +42,6 @@ namespace MagniMan
 			int desktopwindow = User32.GetDesktopWindow();			
 			srcDC = User32.GetWindowDC(desktopwindow);
 			int memDC = GDI32.CreateCompatibleDC(srcDC);
-			GDI32.CreateCompatibleDC(memDC);			
 			
 			int bmp = GDI32.CreateCompatibleBitmap(srcDC, Width, Height);		
 			
@@ -53,7 +52,7 @@ namespace MagniMan
 			// screen.
 			int x = mousePos.X-Width/4;
 			if (x<GetMinX())
-				x=0;
+				x=GetMinX();
 			if (x>System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width-Width/2)
 			{
 				x=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width-Width/2;
@@ -61,7 +60,7 @@ namespace MagniMan
 			
 			int y = mousePos.Y-Height/4;
 			if (y<GetMinY())
-				y=0;
+				y=GetMinY();
 			if (y>System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height-Height/2)
 			{
 				y=System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height-Height/2;
@@ -111,8 +110,8 @@ namespace MagniMan
 				Screen[] screens = Screen.AllScreens;
 				foreach(Screen scr in screens)
 				{
-					if (scr.Bounds.Bottom<y)
-						y=scr.Bounds.Bottom;
+					if (scr.Bounds.Top<y)
+						y=scr.Bounds.Top;
 				}
 			}
 			catch(Exception)
@@ -312,9 +311,9 @@ namespace MagniMan
 				this.FadeOut();			
 		
 			if (pt.X<=GetMinX())
-				newlocation.X=offsetX;
+				newlocation.X=GetMinX()+offsetX;
 			if (pt.Y<=GetMinY())
-				newlocation.Y=offsetY;
+				newlocation.Y=GetMinY()+offsetY;
 			// Near the bottom-right corner the window moves to the left of the pointer so it does
 			// not cover it.
 			if (pt.X+offsetX>System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width-Width-offsetX)
