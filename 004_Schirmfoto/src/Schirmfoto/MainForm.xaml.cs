@@ -226,10 +226,14 @@ namespace Schirmfoto
                 if (sender == btnMarker)
                 {
                     // The marker switches the colour to yellow. The previous brush and colour are
-                    // saved so UpdateToolsState can restore them once another tool is active.
-                    backupBrush = colorRect.Fill;
-                    backupColor = cPicker.SelectedColor;
-                    backupHasColor = true;
+                    // saved, unless a backup is kept already, so UpdateToolsState can restore them
+                    // once another tool is active.
+                    if (!backupHasColor)
+                    {
+                        backupBrush = colorRect.Fill;
+                        backupColor = cPicker.SelectedColor;
+                        backupHasColor = true;
+                    }
 
                     this.cPicker.SetValue(ColorPicker.SelectedColorProperty, Colors.Yellow);
                     colorRect.Fill = new SolidColorBrush(Colors.Yellow);
@@ -326,27 +330,29 @@ namespace Schirmfoto
             dialog.ShowDialog();
             try
             {
-                System.Drawing.Image orinal = this.drawingCanvas.ExportToImage();
-                var dir = System.IO.Path.GetDirectoryName(_fileName);
-                var name = System.IO.Path.GetFileNameWithoutExtension(_fileName);
-
-                switch (dialog.DialogCommand)
+                using (System.Drawing.Image orinal = this.drawingCanvas.ExportToImage())
                 {
-                    case SaveDialog.SaveDialogCommand.SaveAsPng:
-                        {
-                            orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Png);
-                            break;
-                        }
-                    case SaveDialog.SaveDialogCommand.SaveAsJpg:
-                        {
-                            orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Jpeg);
-                            break;
-                        }
-                    case SaveDialog.SaveDialogCommand.SaveAsPdf:
-                        {
-                            SaveToPdf(orinal,dialog.Filename);
-                            break;
-                        }
+                    var dir = System.IO.Path.GetDirectoryName(_fileName);
+                    var name = System.IO.Path.GetFileNameWithoutExtension(_fileName);
+
+                    switch (dialog.DialogCommand)
+                    {
+                        case SaveDialog.SaveDialogCommand.SaveAsPng:
+                            {
+                                orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Png);
+                                break;
+                            }
+                        case SaveDialog.SaveDialogCommand.SaveAsJpg:
+                            {
+                                orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                break;
+                            }
+                        case SaveDialog.SaveDialogCommand.SaveAsPdf:
+                            {
+                                SaveToPdf(orinal,dialog.Filename);
+                                break;
+                            }
+                    }
                 }
             }
             catch (Exception)
@@ -476,7 +482,8 @@ namespace Schirmfoto
         private void upload()
         {
             System.Drawing.Image original = this.drawingCanvas.ExportToImage();
-            string path = System.IO.Path.ChangeExtension(System.IO.Path.GetTempFileName(), "jpg");
+            string tempFile = System.IO.Path.GetTempFileName();
+            string path = System.IO.Path.ChangeExtension(tempFile, "jpg");
             EncoderParameters myEncoderParameters = new EncoderParameters(1);
             // The JPEG is written at quality 95.
             myEncoderParameters.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 95L);
@@ -484,20 +491,24 @@ namespace Schirmfoto
             ImageCodecInfo myImageCodecInfo = GetEncoderInfo("image/jpeg");
 
             original.Save(path, myImageCodecInfo, myEncoderParameters);
+            original.Dispose();
 
-            // The editor stays hidden and blocked until the uploader exits. The temporary image is
+            // The editor stays hidden and blocked until the uploader exits. The temporary files are
             // deleted only after that.
             this.Hide();
             string runDir = AppDomain.CurrentDomain.BaseDirectory;
 
-            Process p = new Process();
-            p.StartInfo.FileName = runDir+"\\Schirmfotouploader.exe";
-            // The uploader receives the quoted image path and the UI language name.
-            p.StartInfo.Arguments = "\"" + path + "\" \"" + Constants.li.LanguageName + "\"";
-            p.Start();
-            p.WaitForExit();
+            using (Process p = new Process())
+            {
+                p.StartInfo.FileName = runDir+"\\Schirmfotouploader.exe";
+                // The uploader receives the quoted image path and the UI language name.
+                p.StartInfo.Arguments = "\"" + path + "\" \"" + Constants.li.LanguageName + "\"";
+                p.Start();
+                p.WaitForExit();
+            }
             this.Show();
             System.IO.File.Delete(path);
+            System.IO.File.Delete(tempFile);
         }
 
         private void btnSettings_Click(object sender, RoutedEventArgs e)

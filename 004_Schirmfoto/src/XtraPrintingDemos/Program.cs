@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading;
 using System.Windows.Forms;
 using DevExpress.UserSkins;
@@ -71,14 +72,15 @@ namespace XtraPrintingDemos
             try
             {
                 // With no stored value, the default lies far enough back that the first run always
-                // checks.
-                var lastUpdateCheckString = schirmfoto.Constants.sk.GetValue("lastUpdateCheck", "" + DateTime.Parse("2009-01-01"));
-                bool doLastUpdateCheck = (DateTime.Now - DateTime.Parse(lastUpdateCheckString)).TotalDays > 14;
+                // checks; a value that does not read (written under other regional settings) too.
+                var lastUpdateCheckString = schirmfoto.Constants.sk.GetValue("lastUpdateCheck", DateTime.Parse("2009-01-01").ToString(CultureInfo.InvariantCulture));
+                DateTime lastUpdateCheck;
+                bool doLastUpdateCheck = !DateTime.TryParse(lastUpdateCheckString, CultureInfo.InvariantCulture, DateTimeStyles.None, out lastUpdateCheck) || (DateTime.Now - lastUpdateCheck).TotalDays > 14;
                 if (doLastUpdateCheck)
                 {
                     // The timestamp is saved before the download, so a failed check still waits
                     // another 14 days. Any failure lands in the empty catch and startup continues.
-                    schirmfoto.Constants.sk.SetEntry("lastUpdateCheck", "" + DateTime.Now);
+                    schirmfoto.Constants.sk.SetEntry("lastUpdateCheck", DateTime.Now.ToString(CultureInfo.InvariantCulture));
                     const float thisversion = 2f;
                     var updateCheck = new ManualUpdateCheck("schirmfoto", thisversion, schirmfoto.Constants.GetLicenseType(), language, sk);
                     updateCheck.DownloadUpdateInfo();
