@@ -107,20 +107,22 @@ namespace Schirmfoto.ViewModel
                     if (addedForm.IsVisible)
                         stateOfWindow.Add(addedForm);
                 }
-                // The undo entry is pushed before the crop is rendered, so if cropping fails
-                // afterwards the stack still holds an entry for a crop that never happened.
-                OperatingProcess operatingProcess =
-                    new OperatingProcess(_processId, ProcessType.CropImage, null, cached, null, stateOfWindow);
-                C.OperatingProcessesStack.Push(operatingProcess);
-                _processId++;
                 BitmapSource bitmapSourceFromCanvasElements = GetBitmapSourceFromCanvasElements();
-                Bitmap bitmap = BitmapFromBitmapSource(bitmapSourceFromCanvasElements);
+                using (Bitmap bitmap = BitmapFromBitmapSource(bitmapSourceFromCanvasElements))
                 // The crop rectangle is offset by 2 pixels in both axes from the canvas position
                 // of CroppingRect; Clone throws OutOfMemoryException if the rectangle reaches
                 // outside the bitmap, which the catch below only logs.
-                Bitmap bitmap2 = bitmap.Clone(new Rectangle((int) croppingRectLeftPos + 2, (int) croppingRectTopPos + 2, (int) CroppingRect.Width, (int) CroppingRect.Height),
-                    bitmap.PixelFormat);
-                this.RenderImageOnSchirmfoto(bitmap2);
+                using (Bitmap bitmap2 = bitmap.Clone(new Rectangle((int) croppingRectLeftPos + 2, (int) croppingRectTopPos + 2, (int) CroppingRect.Width, (int) CroppingRect.Height),
+                    bitmap.PixelFormat))
+                {
+                    // The undo entry is pushed once the crop is cut out, so a failed crop leaves
+                    // no entry on the stack.
+                    OperatingProcess operatingProcess =
+                        new OperatingProcess(_processId, ProcessType.CropImage, null, cached, null, stateOfWindow);
+                    C.OperatingProcessesStack.Push(operatingProcess);
+                    _processId++;
+                    this.RenderImageOnSchirmfoto(bitmap2);
+                }
                 HideAllAddedForms();
             }
             catch (Exception ex)
@@ -156,6 +158,7 @@ namespace Schirmfoto.ViewModel
             // each other.
             string path = Path.Combine(C.ProgramDefaultDirectory, "cached_" + DateTime.Now.Millisecond + "_" + (object)random.Next(0, 100000) + imgFormat);
             drawingBitmap.Save(path);
+            drawingBitmap.Dispose();
             return path;
         }
 
@@ -171,12 +174,22 @@ namespace Schirmfoto.ViewModel
             return (BitmapSource) renderTargetBitmap;
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private BitmapSource BitmapSourceFromBitmap(Bitmap bitmap)
         {
-            // GetHbitmap creates a GDI handle that is never released here; each call keeps one
-            // handle alive.
-            return Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            // GetHbitmap creates a GDI handle; it is deleted once WPF has copied the pixels.
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty,
+                    BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
 
         /// <summary>
@@ -190,9 +203,10 @@ namespace Schirmfoto.ViewModel
                 PngBitmapEncoder bitmapEncoder = new PngBitmapEncoder();
                 bitmapEncoder.Frames.Add(BitmapFrame.Create(bitmapsource));
                 bitmapEncoder.Save(ms);
-                // GDI+ needs the source stream for the whole life of a Bitmap; this stream is
-                // disposed when the using block ends, while the Bitmap is still returned.
-                bitmap = new Bitmap((Stream) ms);
+                // GDI+ needs the source stream for the whole life of a Bitmap read from it, so a
+                // copy that no longer needs the stream is returned.
+                using (Bitmap decoded = new Bitmap((Stream) ms))
+                    bitmap = new Bitmap(decoded);
             }
 
             return bitmap;
@@ -308,55 +322,62 @@ namespace Schirmfoto.ViewModel
             {
                 // A 24 bpp target has no alpha channel, so transparent parts of the screenshot
                 // come out opaque in the result.
-                Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                Graphics graphics = Graphics.FromImage(imageBitmap);
-                graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                // The screenshot is drawn at 1:1 from its top-left corner into a bitmap sized from
-                // the image's ActualWidth and ActualHeight.
-                graphics.DrawImage(ConvertBitmapSourceToImage(C.ScreenshotImage.Source as BitmapSource), new Rectangle(0, 0, ssWidth, ssHeight), 0, 0, ssWidth, ssHeight, GraphicsUnit.Pixel);
-                foreach (FrameworkElement frameworkElement in _addedImageWatermarks)
+                using (Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                using (Graphics graphics = Graphics.FromImage(imageBitmap))
                 {
-                    if (frameworkElement as ImageWatermark != null)
+                    graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                    // The screenshot is drawn at 1:1 from its top-left corner into a bitmap sized from
+                    // the image's ActualWidth and ActualHeight.
+                    using (Image screenshot = ConvertBitmapSourceToImage(C.ScreenshotImage.Source as BitmapSource))
+                        graphics.DrawImage(screenshot, new Rectangle(0, 0, ssWidth, ssHeight), 0, 0, ssWidth, ssHeight, GraphicsUnit.Pixel);
+                    foreach (FrameworkElement frameworkElement in _addedImageWatermarks)
                     {
-                        ImageWatermark imageWatermark = (ImageWatermark) frameworkElement;
-                        double newOpacity = imageWatermark.ImageWatermarkImage.Opacity;
-                        // Preview canvas positions are used directly as pixel positions in the
-                        // screenshot, with no scaling to screenshot size.
-                        double posX = Canvas.GetLeft(imageWatermark);
-                        double posY = Canvas.GetTop(imageWatermark);
-                        BitmapImage bitmapImage = imageWatermark.ImageWatermarkImage.Source as BitmapImage;
-                        if (bitmapImage != null)
+                        if (frameworkElement as ImageWatermark != null)
                         {
-                            // The watermark is reloaded from its file path, so only images loaded
-                            // from a UriSource can be burned in; others are skipped silently.
-                            var path = bitmapImage.UriSource.LocalPath;
-                            Image image = Image.FromFile(path);
-                            var colorMatrix = new System.Drawing.Imaging.ColorMatrix();
-                            // Matrix33 scales the alpha channel; for example an opacity of 0.5
-                            // draws the watermark at half transparency.
-                            colorMatrix.Matrix33 = (float)newOpacity;
-                            var imgAttribute = new System.Drawing.Imaging.ImageAttributes();
-                            imgAttribute.SetColorMatrix(colorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default,
-                                System.Drawing.Imaging.ColorAdjustType.Bitmap);
-                            graphics.DrawImage(image, new Rectangle((int)posX, (int)posY, (int)imageWatermark.ImageWatermarkImage.Width,
-                                (int)imageWatermark.ImageWatermarkImage.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imgAttribute);
+                            ImageWatermark imageWatermark = (ImageWatermark) frameworkElement;
+                            double newOpacity = imageWatermark.ImageWatermarkImage.Opacity;
+                            // Preview canvas positions are used directly as pixel positions in the
+                            // screenshot, with no scaling to screenshot size.
+                            double posX = Canvas.GetLeft(imageWatermark);
+                            double posY = Canvas.GetTop(imageWatermark);
+                            BitmapImage bitmapImage = imageWatermark.ImageWatermarkImage.Source as BitmapImage;
+                            if (bitmapImage != null)
+                            {
+                                // The watermark is reloaded from its file path, so only images loaded
+                                // from a UriSource can be burned in; others are skipped silently.
+                                var path = bitmapImage.UriSource.LocalPath;
+                                using (Image image = Image.FromFile(path))
+                                {
+                                    var colorMatrix = new System.Drawing.Imaging.ColorMatrix();
+                                    // Matrix33 scales the alpha channel; for example an opacity of 0.5
+                                    // draws the watermark at half transparency.
+                                    colorMatrix.Matrix33 = (float)newOpacity;
+                                    var imgAttribute = new System.Drawing.Imaging.ImageAttributes();
+                                    imgAttribute.SetColorMatrix(colorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default,
+                                        System.Drawing.Imaging.ColorAdjustType.Bitmap);
+                                    graphics.DrawImage(image, new Rectangle((int)posX, (int)posY, (int)imageWatermark.ImageWatermarkImage.Width,
+                                        (int)imageWatermark.ImageWatermarkImage.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, imgAttribute);
+                                }
+                            }
                         }
                     }
+                    // The list is cleared only after a successful render; on an exception the
+                    // watermarks stay in the list.
+                    RenderImageOnSchirmfoto(imageBitmap);
+                    _addedImageWatermarks.Clear();
                 }
-                // The list is cleared only after a successful render; on an exception the
-                // watermarks stay in the list.
-                RenderImageOnSchirmfoto(imageBitmap);
-                _addedImageWatermarks.Clear();
-                graphics.Dispose();
-                imageBitmap.Dispose();
             }
             catch (ArgumentNullException ex)
             {
                 G.log("Could not draw image! " + ex);
+                throw;
             }
             catch (Exception ex)
             {
+                // Rethrown, so the caller neither caches nor pushes an undo entry nor closes the
+                // preview for a watermark that was not applied.
                 G.log("Could not draw image! " + ex);
+                throw;
             }
         }
 
@@ -451,119 +472,124 @@ namespace Schirmfoto.ViewModel
             {
                 int paddingRight = 0;
                 int paddingTop = 0;
-                Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-                Graphics graphics = Graphics.FromImage(imageBitmap);
-                graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                graphics.DrawImage(ConvertBitmapSourceToImage(C.ScreenshotImage.Source as BitmapSource), new Rectangle(0, 0, ssWidth, ssHeight), 0, 0, ssWidth, ssHeight, GraphicsUnit.Pixel);
-                
-                
-                foreach (FrameworkElement frameworkElement in _addedTextWatermarks)
+                using (Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                using (Graphics graphics = Graphics.FromImage(imageBitmap))
                 {
-                    if (frameworkElement as TextWatermark != null)
+                    graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                    using (Image screenshot = ConvertBitmapSourceToImage(C.ScreenshotImage.Source as BitmapSource))
+                        graphics.DrawImage(screenshot, new Rectangle(0, 0, ssWidth, ssHeight), 0, 0, ssWidth, ssHeight, GraphicsUnit.Pixel);
+                
+                
+                    foreach (FrameworkElement frameworkElement in _addedTextWatermarks)
                     {
-                        TextWatermark textWatermark = (TextWatermark) frameworkElement;
-                        SolidBrush brush = new SolidBrush(DrawingColorStatic);
-                        var content = textWatermark.TextWatermarkBox.Content.ToString();
-                        var fontSize = textWatermark.TextWatermarkBox.FontSize;
-                        Size size =  System.Windows.Forms.TextRenderer.MeasureText(content, new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize));
-                        var fontStyle = new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize);
-                        // WPF opacity runs from 0 to 1 and is scaled to the 0 to 255 alpha range;
-                        // for example 0.4 becomes 102.
-                        double contentOpacity = textWatermark.TextWatermarkBox.Opacity * 255;
-                        // The brush ToString gives a hex string with alpha such as #FFRRGGBB,
-                        // which FromHtml accepts; only a solid color brush gives such a string.
-                        var contentColor = textWatermark.TextWatermarkBox.Foreground.ToString();
-                        if (!string.IsNullOrEmpty(contentColor))
+                        if (frameworkElement as TextWatermark != null)
                         {
-                            var convColor = System.Drawing.ColorTranslator.FromHtml(contentColor);
-                            brush = new SolidBrush(System.Drawing.Color.FromArgb((int)contentOpacity, convColor));
-                        }
-                        double posX = Canvas.GetLeft(textWatermark);
-                        double posY = Canvas.GetTop(textWatermark);
-                        // The converted point is discarded, so posX and posY remain preview canvas
-                        // positions.
-                        ConvertPreviewPositionToAbsolute(ssWidth, ssHeight,
-                            previewCanvas.Width, previewCanvas.Height, posX, posY, previewCanvas);
-                        var rotation = textWatermark.TextWatermarkBox.RenderTransform as RotateTransform;
-                        if (rotation != null)
-                        {
-                            var f = (float) rotation.Angle;
-                            // Rotation is done about the point at the bottom-left of the measured
-                            // text, by moving the origin there, rotating and moving it back.
-                            graphics.TranslateTransform((float) posX, (float) posY + (float)size.Height);
-                            graphics.RotateTransform(f);
-                            graphics.TranslateTransform(-(float) posX, -(float) posY - (float)size.Height);
-                        }
+                            TextWatermark textWatermark = (TextWatermark) frameworkElement;
+                            SolidBrush brush = new SolidBrush(DrawingColorStatic);
+                            var content = textWatermark.TextWatermarkBox.Content.ToString();
+                            var fontSize = textWatermark.TextWatermarkBox.FontSize;
+                            Size size =  System.Windows.Forms.TextRenderer.MeasureText(content, new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize));
+                            var fontStyle = new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize);
+                            // WPF opacity runs from 0 to 1 and is scaled to the 0 to 255 alpha range;
+                            // for example 0.4 becomes 102.
+                            double contentOpacity = textWatermark.TextWatermarkBox.Opacity * 255;
+                            // The brush ToString gives a hex string with alpha such as #FFRRGGBB,
+                            // which FromHtml accepts; only a solid color brush gives such a string.
+                            var contentColor = textWatermark.TextWatermarkBox.Foreground.ToString();
+                            if (!string.IsNullOrEmpty(contentColor))
+                            {
+                                var convColor = System.Drawing.ColorTranslator.FromHtml(contentColor);
+                                brush = new SolidBrush(System.Drawing.Color.FromArgb((int)contentOpacity, convColor));
+                            }
+                            double posX = Canvas.GetLeft(textWatermark);
+                            double posY = Canvas.GetTop(textWatermark);
+                            // The converted point is discarded, so posX and posY remain preview canvas
+                            // positions.
+                            ConvertPreviewPositionToAbsolute(ssWidth, ssHeight,
+                                previewCanvas.Width, previewCanvas.Height, posX, posY, previewCanvas);
+                            var rotation = textWatermark.TextWatermarkBox.RenderTransform as RotateTransform;
+                            if (rotation != null)
+                            {
+                                var f = (float) rotation.Angle;
+                                // Rotation is done about the point at the bottom-left of the measured
+                                // text, by moving the origin there, rotating and moving it back.
+                                graphics.TranslateTransform((float) posX, (float) posY + (float)size.Height);
+                                graphics.RotateTransform(f);
+                                graphics.TranslateTransform(-(float) posX, -(float) posY - (float)size.Height);
+                            }
 
-                        // At angle 0 the text is shifted left and up by amounts that grow with the
-                        // font size, to line up the drawn text with the preview label.
-                        if (rotation != null && rotation.Angle == 0)
-                        {
-                            if (textWatermark.TextWatermarkBox.FontSize < 10)
-                                paddingRight = 0;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 10 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 20)
-                                paddingRight = 2;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 20 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 30)
-                                paddingRight = 5;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 30 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 40)
-                                paddingRight = 5;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 40 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 50)
-                                paddingRight = 10;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 50 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 60)
-                                paddingRight = 11;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 60 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 70)
-                                paddingRight = 15;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 70 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 80)
-                                paddingRight = 18;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 80 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 90)
-                                paddingRight = 21;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 90 &&
-                                     textWatermark.TextWatermarkBox.FontSize < 150)
-                                paddingRight = 22;
-                            else if (textWatermark.TextWatermarkBox.FontSize >= 150)
-                                paddingRight = 35;
-                            paddingTop = 3;
+                            // At angle 0 the text is shifted left and up by amounts that grow with the
+                            // font size, to line up the drawn text with the preview label.
+                            if (rotation != null && rotation.Angle == 0)
+                            {
+                                if (textWatermark.TextWatermarkBox.FontSize < 10)
+                                    paddingRight = 0;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 10 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 20)
+                                    paddingRight = 2;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 20 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 30)
+                                    paddingRight = 5;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 30 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 40)
+                                    paddingRight = 5;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 40 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 50)
+                                    paddingRight = 10;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 50 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 60)
+                                    paddingRight = 11;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 60 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 70)
+                                    paddingRight = 15;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 70 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 80)
+                                    paddingRight = 18;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 80 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 90)
+                                    paddingRight = 21;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 90 &&
+                                         textWatermark.TextWatermarkBox.FontSize < 150)
+                                    paddingRight = 22;
+                                else if (textWatermark.TextWatermarkBox.FontSize >= 150)
+                                    paddingRight = 35;
+                                paddingTop = 3;
+                            }
+                            else if (rotation != null && rotation.Angle == 315)
+                            {
+                                // At 315 degrees the text is shifted right and down by the font size.
+                                paddingTop = -(int) textWatermark.TextWatermarkBox.FontSize;
+                                paddingRight = -(int) textWatermark.TextWatermarkBox.FontSize;
+                            }
+                            // The font is shrunk from size 180 down to 5 until the text fits the
+                            // label's actual size, so the final size can differ from the preview font
+                            // size.
+                            fontStyle = GetAdjustedFont(graphics, content, fontStyle,
+                                (int) textWatermark.TextWatermarkBox.ActualWidth,
+                                (int) textWatermark.TextWatermarkBox.ActualHeight, 180, 5, true);
+                            graphics.DrawString(content, fontStyle, brush, new RectangleF(new PointF((float) posX - paddingRight, (float) posY - paddingTop), new SizeF((float) textWatermark.TextWatermarkBox.ActualWidth, (float) textWatermark.TextWatermarkBox.ActualHeight)));
+                            // Paddings and the transform are reset after each watermark so one
+                            // watermark's offset or rotation cannot carry into the next.
+                            paddingRight = 0;
+                            paddingTop = 0;
+                            graphics.ResetTransform();
                         }
-                        else if (rotation != null && rotation.Angle == 315)
-                        {
-                            // At 315 degrees the text is shifted right and down by the font size.
-                            paddingTop = -(int) textWatermark.TextWatermarkBox.FontSize;
-                            paddingRight = -(int) textWatermark.TextWatermarkBox.FontSize;
-                        }
-                        // The font is shrunk from size 180 down to 5 until the text fits the
-                        // label's actual size, so the final size can differ from the preview font
-                        // size.
-                        fontStyle = GetAdjustedFont(graphics, content, fontStyle,
-                            (int) textWatermark.TextWatermarkBox.ActualWidth,
-                            (int) textWatermark.TextWatermarkBox.ActualHeight, 180, 5, true);
-                        graphics.DrawString(content, fontStyle, brush, new RectangleF(new PointF((float) posX - paddingRight, (float) posY - paddingTop), new SizeF((float) textWatermark.TextWatermarkBox.ActualWidth, (float) textWatermark.TextWatermarkBox.ActualHeight)));
-                        // Paddings and the transform are reset after each watermark so one
-                        // watermark's offset or rotation cannot carry into the next.
-                        paddingRight = 0;
-                        paddingTop = 0;
-                        graphics.ResetTransform();
                     }
+                    RenderImageOnSchirmfoto(imageBitmap);
+                    _addedTextWatermarks.Clear();
                 }
-                RenderImageOnSchirmfoto(imageBitmap);
-                _addedTextWatermarks.Clear();
-                graphics.Dispose();
-                imageBitmap.Dispose();
             }
             catch (ArgumentNullException ex)
             {
                 G.log("Error inserting text wm on canvas! " + ex);
+                throw;
             }
             catch (Exception ex)
             {
+                // Rethrown, so the caller neither caches nor pushes an undo entry nor closes the
+                // preview for a watermark that was not applied.
                 G.log("Error inserting text wm on canvas! " + ex);
+                throw;
             }
             
         }
@@ -583,6 +609,7 @@ namespace Schirmfoto.ViewModel
                 {
                     return newFont;
                 }
+                newFont.Dispose();
             }
             // When nothing fits, the minimum size is used if requested, otherwise the font passed
             // in is returned unchanged.

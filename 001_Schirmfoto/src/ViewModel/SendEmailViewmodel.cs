@@ -211,6 +211,9 @@ namespace Schirmfoto.ViewModel
                     case EmailClientType.Outlook:
                         SendViaOutlook(RecipientAddress, Subject, Message, C.AttachPath);
                         break;
+                    case EmailClientType.Thunderbird:
+                        SendViaMapi(RecipientAddress, Subject, Message, C.AttachPath);
+                        break;
                     case EmailClientType.Hotmail:
                         SendViaHotmail(SenderAddress, pwd, RecipientAddress, Subject, Message, C.AttachPath);
                         break;
@@ -240,7 +243,39 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending email! " + ex);
+                // A route that failed hides the overlay that it may have shown, and says so.
+                Application.Current.Dispatcher.BeginInvoke((Action)(() => OverlayGrid.Visibility = Visibility.Collapsed), null);
+                MessageBox.Show(Language.Instance.SendingFailled + "\n" + ex.Message, "Failed!");
             }
+        }
+
+        /// <summary>
+        /// Hands a filled-in mail to the system's MAPI mail client, such as Thunderbird, which shows
+        /// it for the user to review and send; this dialog closes once it is sent. Any other outcome
+        /// throws.
+        /// </summary>
+        private void SendViaMapi(string recipient, string subject, string message, string attach)
+        {
+            MapiMessage mapiMessage = new MapiMessage { subject = subject, noteText = message, recipCount = 1, fileCount = 1 };
+            mapiMessage.recips = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MapiRecipDesc)));
+            mapiMessage.files = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(MapiFileDesc)));
+            // Recipient class 1 is MAPI_TO; position -1 leaves the attachment's place to the client.
+            Marshal.StructureToPtr(new MapiRecipDesc { recipClass = 1, name = recipient, address = "SMTP:" + recipient }, mapiMessage.recips, false);
+            Marshal.StructureToPtr(new MapiFileDesc { position = -1, path = attach, name = System.IO.Path.GetFileName(attach) }, mapiMessage.files, false);
+            try
+            {
+                m_lastError = MAPISendMail(IntPtr.Zero, IntPtr.Zero, mapiMessage, MAPI_LOGON_UI | MAPI_DIALOG, 0);
+            }
+            finally
+            {
+                Marshal.DestroyStructure(mapiMessage.recips, typeof(MapiRecipDesc));
+                Marshal.DestroyStructure(mapiMessage.files, typeof(MapiFileDesc));
+                Marshal.FreeHGlobal(mapiMessage.recips);
+                Marshal.FreeHGlobal(mapiMessage.files);
+            }
+            if (m_lastError != 0)
+                throw new InvalidOperationException("MAPISendMail returned " + m_lastError);
+            SendEmailWindow.Handle.Close();
         }
 
         /// <summary>
@@ -316,6 +351,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via hotmail! " + ex);
+                throw;
             }
         }
 
@@ -342,6 +378,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via gmx! " + ex);
+                throw;
             }
         }
 
@@ -368,6 +405,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via web.de! " + ex);
+                throw;
             }
         }
 
@@ -395,6 +433,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via yahoo! " + ex);
+                throw;
             }
         }
 
@@ -421,6 +460,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via aol! " + ex);
+                throw;
             }
         }
 
@@ -456,6 +496,7 @@ namespace Schirmfoto.ViewModel
             catch (Exception ex)
             {
                 G.log("Error sending via gmail! " + ex);
+                throw;
             }
         }
 
@@ -468,6 +509,9 @@ namespace Schirmfoto.ViewModel
             // This cast works only because every sender passes its MailMessage as the user state.
             MailMessage mail = (MailMessage)e.UserState;
             string subject = mail.Subject;
+            // The message, which holds the attachment file open, and the client are released.
+            mail.Dispose();
+            ((SmtpClient)sender).Dispose();
 
             // Hide overlay grid and close window
             Application.Current.Dispatcher.BeginInvoke((Action)(() => OverlayGrid.Visibility = Visibility.Collapsed), null);
@@ -660,6 +704,28 @@ namespace Schirmfoto.ViewModel
             public IntPtr recips;
             public int fileCount;
             public IntPtr files;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public class MapiRecipDesc
+        {
+            public int reserved;
+            public int recipClass;
+            public string name;
+            public string address;
+            public int eIDSize;
+            public IntPtr entryID;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        public class MapiFileDesc
+        {
+            public int reserved;
+            public int flags;
+            public int position;
+            public string path;
+            public string name;
+            public IntPtr type;
         }
     }
 }

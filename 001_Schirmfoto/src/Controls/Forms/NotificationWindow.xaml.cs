@@ -12,8 +12,8 @@ namespace Schirmfoto.Controls.Forms
     public partial class NotificationWindow : Window
     {
         /// <summary>
-        /// Points to the most recently constructed notification. The handlers below close through
-        /// this reference, not through this.
+        /// Points to the most recently constructed notification. The handlers below close the
+        /// window that was clicked, not necessarily this one.
         /// </summary>
         public static NotificationWindow Handle {
             get;
@@ -32,7 +32,7 @@ namespace Schirmfoto.Controls.Forms
         private void OnCloseNotificationWindow(object sender, RoutedEventArgs e)
         {
             try {
-                Handle.Close();
+                Close();
             } catch (Exception ex) {
                 AbSettings.G.log("Error on closing notification window! " + ex);
             }
@@ -47,10 +47,10 @@ namespace Schirmfoto.Controls.Forms
             try {
                 if (!string.IsNullOrEmpty(NotificationUriTextBlock.Text))
                     System.Diagnostics.Process.Start(NotificationUriTextBlock.Text);
-                Handle.Close();
+                Close();
             } catch (Exception ex) {
                 AbSettings.G.log("Error on opening url: " + NotificationUriTextBlock.Text + "Exception: " + ex);
-                Handle.Close();
+                Close();
             }
         }
 

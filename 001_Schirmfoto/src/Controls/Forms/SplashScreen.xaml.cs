@@ -12,8 +12,8 @@ namespace Schirmfoto.Controls.Forms
     public partial class SplashScreen
     {
         /// <summary>
-        /// Set by ShowForm and cleared by CloseForm. While it is non-null, ShowPreloader opens no
-        /// second splash.
+        /// Set where the splash is created and cleared by CloseForm. While it is non-null,
+        /// ShowPreloader opens no second splash.
         /// </summary>
         public static SplashScreen SplashInstance { get; private set; }
 
@@ -51,13 +51,13 @@ namespace Schirmfoto.Controls.Forms
         }
 
         /// <summary>
-        /// Does nothing when no splash is open. Clearing the instance lets ShowPreloader show a new
-        /// one.
+        /// Does nothing when no splash is open. The splash is closed on its own thread. Clearing
+        /// the instance lets ShowPreloader show a new one.
         /// </summary>
         public static void CloseForm()
         {
             if (SplashInstance == null) return;
-            SplashInstance.Close();
+            SplashInstance.Dispatcher.Invoke(new Action(SplashInstance.Close));
             SplashInstance = null;
         }
 
@@ -73,7 +73,10 @@ namespace Schirmfoto.Controls.Forms
                 SplashInstance.Show();
                 Dispatcher.Run();
             });
-            ShowForm();
+            // The splash gets its own STA thread, so it renders while the calling thread loads.
+            mThread.SetApartmentState(ApartmentState.STA);
+            mThread.IsBackground = true;
+            mThread.Start();
         }
         #endregion
     }

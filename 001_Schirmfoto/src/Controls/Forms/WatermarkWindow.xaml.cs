@@ -162,10 +162,8 @@ namespace Schirmfoto.Controls.Forms
                     }
                     else
                     {
-                        // The "%" is inserted at the caret rather than appended. With the caret at
-                        // the end, "20" gives "20%".
-                        var index = currentTextBox.SelectionStart;
-                        currentTextBox.Text = currentTextBox.Text.Insert(index, "%");
+                        // The "%" is appended wherever the caret is, so "20" gives "20%".
+                        currentTextBox.Text += "%";
                     }
                 }
             }
@@ -187,11 +185,12 @@ namespace Schirmfoto.Controls.Forms
         private void SizeValidationTextBox(object sender, TextCompositionEventArgs e)
         {
             var currentTextBox = sender as TextBox;
-            var regex = new Regex("^[0-9]{3}$");
+            var regex = new Regex("[^0-9]");
             if (currentTextBox != null)
             {
-                // Setting Handled rejects the input. Once the box holds three characters nothing
-                // more is accepted, so "12" takes one more character and "123" takes none.
+                // Setting Handled rejects the input: any character that is not a digit, and once
+                // the box holds three characters anything, so "12" takes one more digit and "123"
+                // takes none.
                 e.Handled = regex.IsMatch(e.Text) || currentTextBox.Text.Length >= 3;
             }
         }
