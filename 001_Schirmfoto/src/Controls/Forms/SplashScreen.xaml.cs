@@ -66,11 +66,11 @@ namespace Schirmfoto.Controls.Forms
             if (SplashInstance != null) return;
             mThread = new Thread(() => {
                 SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
-                SplashInstance = new SplashScreen();
+                ShowForm();
+                // Nothing is handled before Dispatcher.Run, so the splash cannot close before this.
                 SplashInstance.Closed += delegate {
                     Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                 };
-                SplashInstance.Show();
                 Dispatcher.Run();
             });
             // The splash gets its own STA thread, so it renders while the calling thread loads.
