@@ -45,11 +45,11 @@ namespace Schirmfoto.Tools
         private void Ellipse_MouseEnter(object sender, MouseEventArgs e)
         {
             // Stroke must be a SolidColorBrush, or the cast throws.
-            var Brush = (SolidColorBrush) Stroke;
+            var brush = (SolidColorBrush) Stroke;
             // The glow is the inverted stroke colour with the same alpha, e.g. red (255,0,0) glows
             // cyan (0,255,255).
-            var GlowColor = Color.FromArgb(Brush.Color.A, (byte)(255 - Brush.Color.R), (byte)(255 - Brush.Color.G), (byte)(255 - Brush.Color.B));
-            _glowEffect.Color = GlowColor;
+            var glowColor = Color.FromArgb(brush.Color.A, (byte)(255 - brush.Color.R), (byte)(255 - brush.Color.G), (byte)(255 - brush.Color.B));
+            _glowEffect.Color = glowColor;
 
             // No glow while a drawing tool is active or when this shape is the selected one.
             if ((!Utils.C.IsToolSelected) && (!this.Equals(Utils.C.SelectedShape)))

@@ -78,9 +78,9 @@ namespace Schirmfoto.Tools
         {
             // Stroke must be a SolidColorBrush. The glow inverts its RGB and keeps its alpha, e.g.
             // a white stroke glows black.
-            var Brush = (SolidColorBrush)this.Stroke;
-            var GlowColor = Color.FromArgb(Brush.Color.A, (byte)(255 - Brush.Color.R), (byte)(255 - Brush.Color.G), (byte)(255 - Brush.Color.B));
-            _glowEffect.Color = GlowColor;
+            var brush = (SolidColorBrush)this.Stroke;
+            var glowColor = Color.FromArgb(brush.Color.A, (byte)(255 - brush.Color.R), (byte)(255 - brush.Color.G), (byte)(255 - brush.Color.B));
+            _glowEffect.Color = glowColor;
             
             // No glow while a drawing tool is active or when this line is the selected shape.
             if ((!Utils.C.IsToolSelected) && (!this.Equals(Utils.C.SelectedShape)))

@@ -33,25 +33,25 @@ namespace Schirmfoto.Tools
             Y1 = point.Y;
             RectWidth = 0;
             RectHeight = 0;
-            MouseEnter += Arrow_MouseEnter;
-            MouseLeave += Arrow_MouseLeave;
+            MouseEnter += Rectangle_MouseEnter;
+            MouseLeave += Rectangle_MouseLeave;
         }
 
-        private void Arrow_MouseEnter(object sender, MouseEventArgs e)
+        private void Rectangle_MouseEnter(object sender, MouseEventArgs e)
         {
 
             // Stroke must be a SolidColorBrush. The glow is the inverted colour with the same
             // alpha, e.g. blue (0,0,255) glows yellow (255,255,0).
-            var Brush = (SolidColorBrush)Stroke;
-            var GlowColor = Color.FromArgb(Brush.Color.A, (byte)(255 - Brush.Color.R), (byte)(255 - Brush.Color.G), (byte)(255 - Brush.Color.B));
-            _glowEffect.Color = GlowColor;
+            var brush = (SolidColorBrush)Stroke;
+            var glowColor = Color.FromArgb(brush.Color.A, (byte)(255 - brush.Color.R), (byte)(255 - brush.Color.G), (byte)(255 - brush.Color.B));
+            _glowEffect.Color = glowColor;
 
             // No glow while a drawing tool is active or when this rectangle is the selected shape.
             if ((!Utils.C.IsToolSelected) && (!this.Equals(Utils.C.SelectedShape)))
                 this.Effect = _glowEffect;
         }
 
-        private void Arrow_MouseLeave(object sender, MouseEventArgs e)
+        private void Rectangle_MouseLeave(object sender, MouseEventArgs e)
         {
             // Same condition as on enter, so the selected rectangle keeps its effect.
             if ((!Utils.C.IsToolSelected) && (!this.Equals(Utils.C.SelectedShape)))

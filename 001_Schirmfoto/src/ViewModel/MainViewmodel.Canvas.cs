@@ -136,7 +136,6 @@ namespace Schirmfoto.ViewModel
             // A new Random is seeded from the clock on each call, so calls close together can draw
             // the same number.
             Random random = new Random();
-            var listOfElements = new List<FrameworkElement>();
             
             string imgFormat = ".png";
             if (!string.IsNullOrEmpty(format))
@@ -151,12 +150,12 @@ namespace Schirmfoto.ViewModel
                 (int) C.DrawingCanvas.Height, 96.0, 96.0, PixelFormats.Pbgra32);
             // Only the first child of the drawing canvas is rendered, so added forms are not part
             // of the cached image.
-            bitmap.Render((Visual) C.DrawingCanvas.Children[0]);
+            bitmap.Render(C.DrawingCanvas.Children[0]);
             Bitmap drawingBitmap = BitmapFromBitmapSource(bitmap);
             // The name combines the millisecond part of the current time with a random number from
             // 0 to 99999, so two caches in the same millisecond can still collide and overwrite
             // each other.
-            string path = Path.Combine(C.ProgramDefaultDirectory, "cached_" + DateTime.Now.Millisecond + "_" + (object)random.Next(0, 100000) + imgFormat);
+            string path = Path.Combine(C.ProgramDefaultDirectory, "cached_" + DateTime.Now.Millisecond + "_" + random.Next(0, 100000) + imgFormat);
             drawingBitmap.Save(path);
             drawingBitmap.Dispose();
             return path;
@@ -168,10 +167,10 @@ namespace Schirmfoto.ViewModel
                 (int) DrawingCanvas.Height, 96.0, 96.0, PixelFormats.Pbgra32);
             // The canvas is rendered first and each added form is drawn over it in list order, so
             // later forms end up on top.
-            renderTargetBitmap.Render((Visual) DrawingCanvas);
+            renderTargetBitmap.Render(DrawingCanvas);
             foreach (FrameworkElement addedForm in C.AddedForms)
-                renderTargetBitmap.Render((Visual) addedForm);
-            return (BitmapSource) renderTargetBitmap;
+                renderTargetBitmap.Render(addedForm);
+            return renderTargetBitmap;
         }
 
         [System.Runtime.InteropServices.DllImport("gdi32.dll")]
@@ -205,7 +204,7 @@ namespace Schirmfoto.ViewModel
                 bitmapEncoder.Save(ms);
                 // GDI+ needs the source stream for the whole life of a Bitmap read from it, so a
                 // copy that no longer needs the stream is returned.
-                using (Bitmap decoded = new Bitmap((Stream) ms))
+                using (Bitmap decoded = new Bitmap(ms))
                     bitmap = new Bitmap(decoded);
             }
 
@@ -322,7 +321,7 @@ namespace Schirmfoto.ViewModel
             {
                 // A 24 bpp target has no alpha channel, so transparent parts of the screenshot
                 // come out opaque in the result.
-                using (Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                using (Bitmap imageBitmap = new Bitmap(ssWidth, ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
                 using (Graphics graphics = Graphics.FromImage(imageBitmap))
                 {
                     graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -332,9 +331,8 @@ namespace Schirmfoto.ViewModel
                         graphics.DrawImage(screenshot, new Rectangle(0, 0, ssWidth, ssHeight), 0, 0, ssWidth, ssHeight, GraphicsUnit.Pixel);
                     foreach (FrameworkElement frameworkElement in _addedImageWatermarks)
                     {
-                        if (frameworkElement as ImageWatermark != null)
+                        if (frameworkElement is ImageWatermark imageWatermark)
                         {
-                            ImageWatermark imageWatermark = (ImageWatermark) frameworkElement;
                             double newOpacity = imageWatermark.ImageWatermarkImage.Opacity;
                             // Preview canvas positions are used directly as pixel positions in the
                             // screenshot, with no scaling to screenshot size.
@@ -435,14 +433,13 @@ namespace Schirmfoto.ViewModel
         public void AddTextWatermark(object o)
         {
             Canvas watermarkPreviewCanvas = o as Canvas;
-            Canvas previewCanvas = o as Canvas;
             List<FrameworkElement> stateOfWindow = new List<FrameworkElement>();
             try
             {
                 int ssWidth = (int)C.ScreenshotImage.ActualWidth;
                 int ssHeight = (int)C.ScreenshotImage.ActualHeight;
                 
-                InsertTextWatermarkOnScreenshot(previewCanvas, ssWidth, ssHeight);
+                InsertTextWatermarkOnScreenshot(watermarkPreviewCanvas, ssWidth, ssHeight);
 
                 string cachedImagePath = CacheCurrentScreenshot();
                 foreach (FrameworkElement addedForm in C.AddedForms)
@@ -472,7 +469,7 @@ namespace Schirmfoto.ViewModel
             {
                 int paddingRight = 0;
                 int paddingTop = 0;
-                using (Bitmap imageBitmap = new Bitmap((int)ssWidth, (int)ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
+                using (Bitmap imageBitmap = new Bitmap(ssWidth, ssHeight, System.Drawing.Imaging.PixelFormat.Format24bppRgb))
                 using (Graphics graphics = Graphics.FromImage(imageBitmap))
                 {
                     graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
@@ -482,12 +479,10 @@ namespace Schirmfoto.ViewModel
                 
                     foreach (FrameworkElement frameworkElement in _addedTextWatermarks)
                     {
-                        if (frameworkElement as TextWatermark != null)
+                        if (frameworkElement is TextWatermark textWatermark)
                         {
-                            TextWatermark textWatermark = (TextWatermark) frameworkElement;
                             SolidBrush brush = new SolidBrush(DrawingColorStatic);
                             var content = textWatermark.TextWatermarkBox.Content.ToString();
-                            var fontSize = textWatermark.TextWatermarkBox.FontSize;
                             Size size =  System.Windows.Forms.TextRenderer.MeasureText(content, new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize));
                             var fontStyle = new Font(textWatermark.TextWatermarkBox.FontFamily.ToString(), (float)textWatermark.TextWatermarkBox.FontSize);
                             // WPF opacity runs from 0 to 1 and is scaled to the 0 to 255 alpha range;
@@ -510,12 +505,11 @@ namespace Schirmfoto.ViewModel
                             var rotation = textWatermark.TextWatermarkBox.RenderTransform as RotateTransform;
                             if (rotation != null)
                             {
-                                var f = (float) rotation.Angle;
                                 // Rotation is done about the point at the bottom-left of the measured
                                 // text, by moving the origin there, rotating and moving it back.
-                                graphics.TranslateTransform((float) posX, (float) posY + (float)size.Height);
-                                graphics.RotateTransform(f);
-                                graphics.TranslateTransform(-(float) posX, -(float) posY - (float)size.Height);
+                                graphics.TranslateTransform((float) posX, (float) posY + size.Height);
+                                graphics.RotateTransform((float) rotation.Angle);
+                                graphics.TranslateTransform(-(float) posX, -(float) posY - size.Height);
                             }
 
                             // At angle 0 the text is shifted left and up by amounts that grow with the
@@ -627,7 +621,7 @@ namespace Schirmfoto.ViewModel
                 // The stream is left open on purpose: without OnLoad caching, the BitmapImage may
                 // read from it after EndInit.
                 MemoryStream memoryStream = new MemoryStream();
-                bitmap.Save((Stream) memoryStream, ImageFormat.Png);
+                bitmap.Save(memoryStream, ImageFormat.Png);
                 memoryStream.Position = 0L;
             
                 var newScreenshotSourceImage = new BitmapImage();
@@ -638,7 +632,7 @@ namespace Schirmfoto.ViewModel
                 ScreenshotImageSource = newScreenshotSourceImage;
                 // The control source is set directly besides raising the change, so the image
                 // updates even where the binding is not yet refreshed.
-                C.ScreenshotImage.Source = (ImageSource) newScreenshotSourceImage;
+                C.ScreenshotImage.Source = newScreenshotSourceImage;
                 InvokePropertyChanged(nameof(ScreenshotImageSource));
                 // The image and canvas are resized to the new image, so later renders and crops
                 // use the new size.

@@ -297,7 +297,7 @@ namespace Schirmfoto.ViewModel
                 string sDisplayName = subject;
                 // Places the attachment just after the end of the plain body text, e.g. a body of
                 // 12 characters gives position 13.
-                int iPosition = (int)oMsg.Body.Length + 1;
+                int iPosition = oMsg.Body.Length + 1;
                 int iAttachType = (int)Outlook.OlAttachmentType.olByValue;
                 // olByValue attaches a copy of the file, so later changes to the file at
                 // C.AttachPath do not reach the mail.
@@ -483,14 +483,14 @@ namespace Schirmfoto.ViewModel
                     UseDefaultCredentials = false,
                     Credentials = new NetworkCredential(sender, password)
                 };
-                MailMessage message_ = new MailMessage(sender, recipient, subject, message);
-                message_.Attachments.Add(new Attachment(attach));
-                message_.IsBodyHtml = true;
-                message_.BodyEncoding = Encoding.UTF8;
+                MailMessage mail = new MailMessage(sender, recipient, subject, message);
+                mail.Attachments.Add(new Attachment(attach));
+                mail.IsBodyHtml = true;
+                mail.BodyEncoding = Encoding.UTF8;
                 // Asks the server for a delivery report only when delivery fails.
-                message_.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
+                mail.DeliveryNotificationOptions = DeliveryNotificationOptions.OnFailure;
 
-                client.SendAsync(message_, message_);
+                client.SendAsync(mail, mail);
                 client.SendCompleted += SendEmail_SendCompleted;
             }
             catch (Exception ex)

@@ -330,26 +330,23 @@ namespace Schirmfoto
             dialog.ShowDialog();
             try
             {
-                using (System.Drawing.Image orinal = this.drawingCanvas.ExportToImage())
+                using (System.Drawing.Image original = this.drawingCanvas.ExportToImage())
                 {
-                    var dir = System.IO.Path.GetDirectoryName(_fileName);
-                    var name = System.IO.Path.GetFileNameWithoutExtension(_fileName);
-
                     switch (dialog.DialogCommand)
                     {
                         case SaveDialog.SaveDialogCommand.SaveAsPng:
                             {
-                                orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Png);
+                                original.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Png);
                                 break;
                             }
                         case SaveDialog.SaveDialogCommand.SaveAsJpg:
                             {
-                                orinal.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                original.Save(dialog.Filename, System.Drawing.Imaging.ImageFormat.Jpeg);
                                 break;
                             }
                         case SaveDialog.SaveDialogCommand.SaveAsPdf:
                             {
-                                SaveToPdf(orinal,dialog.Filename);
+                                SaveToPdf(original,dialog.Filename);
                                 break;
                             }
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 
@@ -33,8 +34,8 @@ namespace Schirmfoto.Controls.Forms
             Header.MouseLeftButtonDown += this.OnMoveWindow;
             Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
-            ((dynamic)this.Resources["CursorOpenHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\openhand.cur");
-            ((dynamic)this.Resources["CursorGrabHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\grabhand.cur");
+            ((UserControl)this.Resources["CursorOpenHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\openhand.cur");
+            ((UserControl)this.Resources["CursorGrabHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\grabhand.cur");
             // Replaces any DataContext set in XAML with the resource keyed static_C.
             this.DataContext = this.FindResource("static_C");
             // With Year X and AppVersion 3.1 this shows "X (3.1)".
@@ -77,11 +78,11 @@ namespace Schirmfoto.Controls.Forms
             try {
                 if (Instance != null) {
                     if (Instance.WindowState == WindowState.Normal && Instance.IsActive && e.LeftButton == MouseButtonState.Pressed) {
-                        this.Cursor = ((Cursor)((dynamic)this.Resources["CursorGrabHand"]).Cursor);
+                        this.Cursor = ((UserControl)this.Resources["CursorGrabHand"]).Cursor;
                         Instance.DragMove();
                         e.Handled = true;
                     } else {
-                        this.Cursor = ((Cursor)((dynamic)this.Resources["CursorOpenHand"]).Cursor);
+                        this.Cursor = ((UserControl)this.Resources["CursorOpenHand"]).Cursor;
                     }
                 }
             } catch (Exception ex) {

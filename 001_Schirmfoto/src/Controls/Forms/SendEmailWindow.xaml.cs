@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace Schirmfoto.Controls.Forms
@@ -22,8 +23,8 @@ namespace Schirmfoto.Controls.Forms
             this.Header.MouseLeftButtonDown += this.OnMoveWindow;
             Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
-            ((dynamic)this.Resources["CursorOpenHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\openhand.cur");
-            ((dynamic)this.Resources["CursorGrabHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\grabhand.cur");
+            ((UserControl)this.Resources["CursorOpenHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\openhand.cur");
+            ((UserControl)this.Resources["CursorGrabHand"]).Cursor = new Cursor(System.Windows.Forms.Application.StartupPath + "\\Images\\Cursors\\grabhand.cur");
             // The overlay grid is handed over only when the DataContext from XAML is a
             // SendEmailViewmodel. Any other or null DataContext is left untouched.
             var mailDC = this.DataContext as Schirmfoto.ViewModel.SendEmailViewmodel;
@@ -65,9 +66,9 @@ namespace Schirmfoto.Controls.Forms
         {
             try {
                 if ((Handle.WindowState != WindowState.Normal) || !Handle.IsActive || !(e.LeftButton == MouseButtonState.Pressed)) {
-                    this.Cursor = (Cursor)((dynamic)this.Resources["CursorOpenHand"]).Cursor;
+                    this.Cursor = ((UserControl)this.Resources["CursorOpenHand"]).Cursor;
                 } else {
-                    this.Cursor = (Cursor)((dynamic)this.Resources["CursorGrabHand"]).Cursor;
+                    this.Cursor = ((UserControl)this.Resources["CursorGrabHand"]).Cursor;
                     Handle.DragMove();
                     e.Handled = true;
                 }

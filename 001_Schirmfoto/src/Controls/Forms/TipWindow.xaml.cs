@@ -26,7 +26,7 @@ namespace Schirmfoto.Controls.Forms
             Instance = this;
             // The window is centred on its owner, so the main window must exist before this window
             // is created.
-            this.Owner = (Window)MainForm.Handle;
+            this.Owner = MainForm.Handle;
             this.Header.MouseLeftButtonDown += OnMoveWindow;
             this.Header.MouseLeave += Header_MouseLeave;
             // AdjustLogo also replaces the logo on the main window, not only in this header.

@@ -25,7 +25,7 @@ namespace Schirmfoto.Controls.Forms
             // while the XAML loads.
             Handle = this;
             this.InitializeComponent();
-            this.Owner = (Window)MainForm.Handle;
+            this.Owner = MainForm.Handle;
             this.Header.MouseLeftButtonDown += OnMoveWindow;
             this.Header.MouseLeave += Header_MouseLeave;
             this.AdjustLogo();
