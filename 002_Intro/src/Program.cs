@@ -32,7 +32,7 @@ namespace Intro
                                ?? aft.GetStandardLanguage());
 
             // initialize crash reporter
-            AbUpdateBugReporter.UpdateBugReporter.InitBugReportManager("schirmfoto", 2f, Constants.GetLicenseType(),
+            AbUpdateBugReporter.UpdateBugReporter.InitBugReportManager("schirmfoto", Constants.APP_VERSION, Constants.GetLicenseType(),
                 li, settingsKeeper);
 
             // Hooked up before Application.Run, so exceptions on the UI thread go to the crash

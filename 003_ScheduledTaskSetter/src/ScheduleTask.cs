@@ -127,10 +127,8 @@ namespace ScheduledTaskSetter
           var task = service.GetTask("Schirmfoto");
           if (task != null)
           {
-            Microsoft.Win32.TaskScheduler.Task detTask = service.GetTask("Schirmfoto"); 
-
             // only delete task if created by helper
-            if (detTask.Definition.RegistrationInfo.Author == "Obrotia")
+            if (task.Definition.RegistrationInfo.Author == "Obrotia")
             {
               // Deleting also clears the StartOnStartup and TaskScheduled entries so the settings
               // match the removed task.

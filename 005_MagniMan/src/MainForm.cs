@@ -38,9 +38,8 @@ namespace MagniMan
 
 		public void CaptureScreen()
 		{
-			int srcDC;
 			int desktopwindow = User32.GetDesktopWindow();			
-			srcDC = User32.GetWindowDC(desktopwindow);
+			int srcDC = User32.GetWindowDC(desktopwindow);
 			int memDC = GDI32.CreateCompatibleDC(srcDC);
 			
 			int bmp = GDI32.CreateCompatibleBitmap(srcDC, Width, Height);		
@@ -263,10 +262,10 @@ namespace MagniMan
 
 		private void MainForm_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Graphics gre = e.Graphics;
+			Graphics graphics = e.Graphics;
 			if (MyImage!=null)
-				gre.DrawImage(MyImage,0,0);
-			gre.DrawRectangle(System.Drawing.Pens.Gray,0,0,Width-1,Height-1);
+				graphics.DrawImage(MyImage,0,0);
+			graphics.DrawRectangle(System.Drawing.Pens.Gray,0,0,Width-1,Height-1);
 		}
 
 		private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)

@@ -40,7 +40,7 @@ namespace XtraPrintingDemos
                 if (li == null) li = aft.GetStandardLanguage();
             }
 
-            UpdateBugReporter.InitBugReportManager("schirmfoto", 2f, AbCommons.Enums.LicenseTypeEnum.Free, li, sk);
+            UpdateBugReporter.InitBugReportManager("schirmfoto", schirmfoto.Constants.APP_VERSION, AbCommons.Enums.LicenseTypeEnum.Free, li, sk);
             
             // The handler catches exceptions on the UI thread. The catch around Application.Run
             // catches the rest that escape Main.
@@ -81,8 +81,7 @@ namespace XtraPrintingDemos
                     // The timestamp is saved before the download, so a failed check still waits
                     // another 14 days. Any failure lands in the empty catch and startup continues.
                     schirmfoto.Constants.sk.SetEntry("lastUpdateCheck", DateTime.Now.ToString(CultureInfo.InvariantCulture));
-                    const float thisversion = 2f;
-                    var updateCheck = new ManualUpdateCheck("schirmfoto", thisversion, schirmfoto.Constants.GetLicenseType(), language, sk);
+                    var updateCheck = new ManualUpdateCheck("schirmfoto", schirmfoto.Constants.APP_VERSION, schirmfoto.Constants.GetLicenseType(), language, sk);
                     updateCheck.DownloadUpdateInfo();
                     if (updateCheck.HasMajorUpdate() || updateCheck.HasSettingsUpdate())
                     {

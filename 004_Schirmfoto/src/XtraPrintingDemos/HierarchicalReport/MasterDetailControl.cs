@@ -166,17 +166,17 @@ namespace XtraPrintingDemos.HierarchicalReport
                 CreateReport();
                 pc.PrintingSystem = printingSystem;
 
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)31, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)34, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)32, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)37, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)33, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)36, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)41, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)44, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)42, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)43, (CommandVisibility)3);
-                printingSystem.SetCommandVisibility((PrintingSystemCommand)46, (CommandVisibility)3);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)31, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)34, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)32, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)37, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)33, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)36, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)41, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)44, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)42, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)43, CommandVisibility.All);
+                printingSystem.SetCommandVisibility((PrintingSystemCommand)46, CommandVisibility.All);
 
             }
         }
@@ -186,7 +186,7 @@ namespace XtraPrintingDemos.HierarchicalReport
         private void CreateReport()
         {
             PrintingSystem ps = printingSystem;
-            BrickGraphics Graph = ps.Graph;
+            BrickGraphics graph = ps.Graph;
 
             //set stuff
             ps.Begin();
@@ -198,12 +198,12 @@ namespace XtraPrintingDemos.HierarchicalReport
             ps.PageSettings.LeftMargin = 20;
             ps.PageSettings.RightMargin = 20;
 
-            float scalefactor = GetScaleFactor(bmpScreenshot, Graph.ClientPageSize);
+            float scalefactor = GetScaleFactor(bmpScreenshot, graph.ClientPageSize);
             int x = 0;
             int y = 0;
 
             // The image is drawn at the top-left corner of the page, scaled uniformly.
-            Graph.DrawImage(bmpScreenshot, new RectangleF(x, y, bmpScreenshot.Width * scalefactor, bmpScreenshot.Height * scalefactor), BorderSide.None, Color.Transparent);
+            graph.DrawImage(bmpScreenshot, new RectangleF(x, y, bmpScreenshot.Width * scalefactor, bmpScreenshot.Height * scalefactor), BorderSide.None, Color.Transparent);
             SetDPI(scalefactor, bmpScreenshot);
 
             ps.End();
@@ -233,7 +233,7 @@ namespace XtraPrintingDemos.HierarchicalReport
         public Bitmap ResizeBitmap(Bitmap b, int nWidth, int nHeight)
         {
             Bitmap result = new Bitmap(nWidth, nHeight);
-            using (Graphics g = Graphics.FromImage((Image)result))
+            using (Graphics g = Graphics.FromImage(result))
             {
                    g.DrawImage(b, 0, 0, nWidth, nHeight);
             }
