@@ -112,7 +112,7 @@ namespace Schirmfoto.ViewModel
                 // The crop rectangle is offset by 2 pixels in both axes from the canvas position
                 // of CroppingRect; Clone throws OutOfMemoryException if the rectangle reaches
                 // outside the bitmap, which the catch below only logs.
-                using (Bitmap bitmap2 = bitmap.Clone(new Rectangle((int) croppingRectLeftPos + 2, (int) croppingRectTopPos + 2, (int) CroppingRect.Width, (int) CroppingRect.Height),
+                using (Bitmap croppedBitmap = bitmap.Clone(new Rectangle((int) croppingRectLeftPos + 2, (int) croppingRectTopPos + 2, (int) CroppingRect.Width, (int) CroppingRect.Height),
                     bitmap.PixelFormat))
                 {
                     // The undo entry is pushed once the crop is cut out, so a failed crop leaves
@@ -121,7 +121,7 @@ namespace Schirmfoto.ViewModel
                         new OperatingProcess(_processId, ProcessType.CropImage, null, cached, null, stateOfWindow);
                     C.OperatingProcessesStack.Push(operatingProcess);
                     _processId++;
-                    this.RenderImageOnSchirmfoto(bitmap2);
+                    this.RenderImageOnSchirmfoto(croppedBitmap);
                 }
                 HideAllAddedForms();
             }
